@@ -1,0 +1,70 @@
+using UnityEngine;
+using System;
+
+namespace Multiplayer
+{
+    /// <summary>
+    /// Wraps one native device group. Its members use the same PartyMemberList type as
+    /// PartyView.Members.
+    /// </summary>
+    [Obsolete("This class is a XSAPI 1.0 only class and will no longer function as of the Feb 2016 XDK. Do Not Use.")]
+    public class PartyMemberDeviceGroup : UnityAOT.IWrappedObject, IDisposable
+    {
+        private IntPtr m_Self;
+
+        private PartyMemberList m_Members;
+
+        /// <summary>
+        /// This API is a XSAPI 1.0 only API and will no longer function as of the Feb 2016 XDK. Do Not Use.
+        /// </summary>
+        [Obsolete("This API is a XSAPI 1.0 only API and will no longer function as of the Feb 2016 XDK. Do Not Use.")]
+        public PartyMemberList Members
+        {
+            get
+            {
+                // Built on first read and then reused, so the native call runs at most once per
+                // wrapper.
+                if (m_Members == null)
+                {
+                    m_Members = new PartyMemberList(PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Members(m_Self));
+                }
+                return m_Members;
+            }
+        }
+
+        public PartyMemberDeviceGroup(IntPtr self)
+        {
+            SetNativePtr(self);
+        }
+
+        public PartyMemberDeviceGroup()
+        {
+            m_Self = IntPtr.Zero;
+        }
+
+        public void SetNativePtr(IntPtr self)
+        {
+            // Only the handle is replaced. A member list built earlier is kept and returned as
+            // before.
+            m_Self = self;
+        }
+
+        public IntPtr GetNativePtr()
+        {
+            return m_Self;
+        }
+
+        ~PartyMemberDeviceGroup()
+        {
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            if (m_Self != IntPtr.Zero)
+            {
+                PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Dispose(m_Self);
+            }
+        }
+    }
+}

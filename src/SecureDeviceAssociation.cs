@@ -1,0 +1,124 @@
+using System;
+using System.Runtime.InteropServices;
+using UnityAOT;
+using UnityPlugin;
+
+namespace Multiplayer
+{
+
+    /// <summary>
+    /// Managed wrapper over a native host name pointer. The three name strings are fetched once and
+    /// cached, so later reads do not call native code again.
+    /// </summary>
+    public class HostName : IWrappedObject, IDisposable
+    {
+        IntPtr m_Self;
+        string m_CanonicalName;
+        string m_DisplayName;
+        string m_RawName;
+
+        /// <summary>
+        /// Because the value is cached, it keeps whatever was read the first time even if
+        /// SetNativePtr later points the wrapper at another host.
+        /// </summary>
+        public string CanonicalName { get { return Utils.MarshalCachedString(ref m_CanonicalName, () => HostNamePlugin.HostName_CanonicalName(m_Self)); } }
+        public string DisplayName { get { return Utils.MarshalCachedString(ref m_DisplayName, () => HostNamePlugin.HostName_DisplayName(m_Self)); } }
+        public string RawName { get { return Utils.MarshalCachedString(ref m_RawName, () => HostNamePlugin.HostName_RawName(m_Self)); } }
+        /// <summary>
+        /// Not cached; every read crosses into native code and casts the raw uint to HostNameType.
+        /// </summary>
+        public HostNameType Type { get { return (HostNameType) HostNamePlugin.HostName_Type(m_Self); } }
+
+        public HostName(IntPtr self)
+        {
+            SetNativePtr(self);
+        }
+
+        /// <summary>
+        /// Leaves the wrapper empty until SetNativePtr is called; properties read before then pass
+        /// a zero pointer to native code.
+        /// </summary>
+        public HostName()
+        {
+            m_Self = IntPtr.Zero;
+        }
+
+        public void SetNativePtr(IntPtr self)
+        {
+            m_Self = self;
+        }
+
+        public IntPtr GetNativePtr()
+        {
+            return m_Self;
+        }
+
+        /// <summary>
+        /// Frees the native object but keeps m_Self, so calling Dispose twice or reading uncached
+        /// properties afterwards uses a released pointer.
+        /// </summary>
+        public void Dispose()
+        {
+            HostNamePlugin.HostName_Dispose(m_Self);
+        }
+
+    }
+
+
+    /// <summary>
+    /// These imports declare no calling convention, so they use the platform default instead of the
+    /// StdCall used in the other files.
+    /// </summary>
+    public class SecureDeviceAssociationPlugin
+    {
+        [DllImport("Multiplayer")]
+        public static extern void SecureDeviceAssociation_Dispose(IntPtr self);
+        
+        [DllImport("Multiplayer")]
+        public static extern IntPtr SecureDeviceAssociation_LocalHostName(IntPtr self);
+        
+        [DllImport("Multiplayer")]
+        public static extern IntPtr SecureDeviceAssociation_LocalPort(IntPtr self);
+        
+        [DllImport("Multiplayer")]
+        public static extern IntPtr SecureDeviceAssociation_RemoteHostName(IntPtr self);
+        
+        /// <summary>
+        /// The byte buffer returned here is freed with DisposeRemoteSocketAddressBytes, not with
+        /// SecureDeviceAssociation_Dispose.
+        /// </summary>
+        [DllImport("Multiplayer")]
+        public static extern IntPtr SecureDeviceAssociation_GetRemoteSocketAddressBytes(IntPtr self);
+        
+        [DllImport("Multiplayer")]
+        public static extern void SecureDeviceAssociation_DisposeRemoteSocketAddressBytes(IntPtr remoteSocketAddress);
+        
+        [DllImport("Multiplayer")]
+        public static extern IntPtr SecureDeviceAssociation_RemotePort(IntPtr self);
+        
+        [DllImport("Multiplayer")]
+        public static extern IntPtr SecureDeviceAssociation_RemoteSecureDeviceAddress(IntPtr self);
+        
+        [DllImport("Multiplayer")]
+        public static extern uint SecureDeviceAssociation_State(IntPtr self);
+    }
+
+    public class HostNamePlugin
+    {
+        [DllImport("Multiplayer")]
+        public static extern IntPtr HostName_CanonicalName(IntPtr self);
+
+        [DllImport("Multiplayer")]
+        public static extern IntPtr HostName_DisplayName(IntPtr self);
+
+        [DllImport("Multiplayer")]
+        public static extern IntPtr HostName_RawName(IntPtr self);
+
+        [DllImport("Multiplayer")]
+        public static extern uint HostName_Type(IntPtr self);
+
+        [DllImport("Multiplayer")]
+        public static extern void HostName_Dispose(IntPtr self);
+    }
+
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Runtime.InteropServices;
+using UnityAOT;
+
+namespace Multiplayer
+{
+
+    /// <summary>
+    /// Lazily built managed view over a native template list; elements are wrapped on demand by
+    /// index.
+    /// </summary>
+    public class SecureDeviceAssociationTemplateList : WrappedCachedList<SecureDeviceAssociationTemplate>
+    {
+        public SecureDeviceAssociationTemplateList(IntPtr self) : base(self)
+        {}
+
+        public SecureDeviceAssociationTemplateList()
+        {}
+
+        protected override SecureDeviceAssociationTemplate CreateIthElement(int i)
+        {
+            // The int index is cast to uint for the native call, so a negative index would wrap to
+            // a large value.
+            return new SecureDeviceAssociationTemplate(SecureDeviceAssociationTemplateListPlugin.SecureDeviceAssociationTemplateList_GetAt(m_Self, (uint) i));
+        }
+
+        protected override void SetupLength()
+        {
+            // The native length is a uint; a value above int.MaxValue would turn negative after
+            // this cast.
+            Length = (int) SecureDeviceAssociationTemplateListPlugin.SecureDeviceAssociationTemplateList_Length(m_Self);
+        }
+
+        /// <summary>
+        /// Frees the native list behind m_Self; elements already wrapped still hold pointers
+        /// obtained from it.
+        /// </summary>
+        protected override void DisposeChild()
+        {
+            SecureDeviceAssociationTemplateListPlugin.SecureDeviceAssociationTemplateList_Dispose(m_Self);
+        }
+    }
+
+    public class SecureDeviceAssociationTemplateListPlugin
+    {
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern uint SecureDeviceAssociationTemplateList_Length(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplateList_GetAt(IntPtr self, uint idx);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern void SecureDeviceAssociationTemplateList_Dispose(IntPtr self);
+    }
+
+    /// <summary>
+    /// Template accessors. Name and RelyingParty return native string pointers, while AllowedUsages
+    /// and MultiplayerSessionRequirement return raw uint values for the caller to convert.
+    /// </summary>
+    public class SecureDeviceAssociationTemplatePlugin
+    {
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplate_Templates();
+
+        /// <summary>
+        /// The template name is passed as a UTF-16 string.
+        /// </summary>
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplate_GetTemplateByName([MarshalAs(UnmanagedType.LPWStr)] string templateName);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplate_AcceptorSocketDescription(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern uint SecureDeviceAssociationTemplate_AllowedUsages(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplate_InitiatorSocketDescription(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern uint SecureDeviceAssociationTemplate_MultiplayerSessionRequirement(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplate_Name(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern IntPtr SecureDeviceAssociationTemplate_RelyingParty(IntPtr self);
+
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern void SecureDeviceAssociationTemplate_Dispose(IntPtr self);
+    }
+}
