@@ -3,18 +3,6 @@ using UnityAOT;
 
 namespace Multiplayer
 {
-	public class ChatUserListPlugin
-	{
-		[DllImport ("Multiplayer", CallingConvention=CallingConvention.StdCall)]
-		public static extern uint ChatUserList_Length(System.IntPtr self);
-
-		[DllImport ("Multiplayer", CallingConvention=CallingConvention.StdCall)]
-		public static extern System.IntPtr ChatUserList_GetAt(System.IntPtr self, uint idx);
-
-		[DllImport ("Multiplayer", CallingConvention=CallingConvention.StdCall)]
-		public static extern void ChatUserList_Dispose(System.IntPtr self);
-	}
-
 	/// <summary>
 	/// Wraps the native list returned by GameChatManager.GetChatUsers.
 	/// </summary>

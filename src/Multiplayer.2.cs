@@ -63,6 +63,16 @@ namespace Multiplayer
         Reserved
     }
 
+    public enum MultiplayerSessionVisibility
+    {
+        Unknown = 0,
+        Any,
+        Private,
+        Visible,
+        Full,
+        Open
+    }
+
     public enum MultiplayerSessionWriteMode
     {
         CreateNew = 0,
@@ -198,6 +208,13 @@ namespace Multiplayer
     {
         InviteOnly = 0,
         JoinableByFriends
+    }
+
+    public enum SocialGroupType
+    {
+        None = 0,
+        People,
+        Favorites
     }
 
     public enum SuppressGameSessionReadyToastMode

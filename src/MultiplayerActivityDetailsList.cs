@@ -1,5 +1,4 @@
 using System;
-using XboxOneCommon;
 namespace Multiplayer
 {
 	/// <summary>

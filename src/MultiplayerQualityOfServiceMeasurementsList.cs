@@ -1,5 +1,4 @@
 using System;
-using XboxOneCommon;
 namespace Multiplayer
 {
 	/// <summary>
@@ -29,6 +28,33 @@ namespace Multiplayer
 		protected override void DisposeChild() {
 			// Releases the native list held in m_Self.
 			MultiplayerSessionMemberPlugin.MultiplayerSessionMember_MemberMeasurements_Dispose(base.m_Self);
+		}
+	}
+	/// <summary>
+	/// One quality-of-service measurement of a session member.
+	/// </summary>
+	public class MultiplayerQualityOfServiceMeasurements : UnityAOT.IWrappedObject
+	{
+		private IntPtr m_Self;
+
+		public MultiplayerQualityOfServiceMeasurements(IntPtr self)
+		{
+			SetNativePtr(self);
+		}
+
+		public MultiplayerQualityOfServiceMeasurements()
+		{
+			m_Self = IntPtr.Zero;
+		}
+
+		public void SetNativePtr(IntPtr self)
+		{
+			m_Self = self;
+		}
+
+		public IntPtr GetNativePtr()
+		{
+			return m_Self;
 		}
 	}
 }

@@ -6,6 +6,67 @@ namespace Multiplayer
 {
 
     /// <summary>
+    /// Wraps one member of a session. Each list is fetched once, on first read, and then kept.
+    /// </summary>
+    public class MultiplayerSessionMember : IWrappedObject
+    {
+        private IntPtr m_Self;
+        private EncountersList m_Encounters;
+        private GroupsList m_Groups;
+        private MultiplayerQualityOfServiceMeasurementsList m_MemberMeasurements;
+
+        public EncountersList Encounters
+        {
+            get
+            {
+                if (m_Encounters == null)
+                    m_Encounters = new EncountersList(MultiplayerSessionMemberPlugin.MultiplayerSessionMember_Encounters(m_Self));
+                return m_Encounters;
+            }
+        }
+
+        public GroupsList Groups
+        {
+            get
+            {
+                if (m_Groups == null)
+                    m_Groups = new GroupsList(MultiplayerSessionMemberPlugin.MultiplayerSessionMember_Groups(m_Self));
+                return m_Groups;
+            }
+        }
+
+        public MultiplayerQualityOfServiceMeasurementsList MemberMeasurements
+        {
+            get
+            {
+                if (m_MemberMeasurements == null)
+                    m_MemberMeasurements = new MultiplayerQualityOfServiceMeasurementsList(MultiplayerSessionMemberPlugin.MultiplayerSessionMember_MemberMeasurements(m_Self));
+                return m_MemberMeasurements;
+            }
+        }
+
+        public MultiplayerSessionMember(IntPtr self)
+        {
+            SetNativePtr(self);
+        }
+
+        public MultiplayerSessionMember()
+        {
+            m_Self = IntPtr.Zero;
+        }
+
+        public void SetNativePtr(IntPtr self)
+        {
+            m_Self = self;
+        }
+
+        public IntPtr GetNativePtr()
+        {
+            return m_Self;
+        }
+    }
+
+    /// <summary>
     /// String list of a member's encounters; each element is copied into a managed string with
     /// PtrToStringUni when first created.
     /// </summary>

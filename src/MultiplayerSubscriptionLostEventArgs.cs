@@ -1,9 +1,7 @@
-using Platform;
 using System;
 using UnityEngine;
 using UnityPlugin;
 using UnityAOT;
-using UnityEngine.Assertions;
 
 namespace Multiplayer
 {

@@ -66,6 +66,78 @@ namespace Multiplayer
 
 
     /// <summary>
+    /// Managed side of a native secure device association: the tunnel to one remote device.
+    /// </summary>
+    public class SecureTunnel : IWrappedObject, IDisposable
+    {
+        IntPtr m_Self;
+        HostName m_LocalHostName;
+        HostName m_RemoteHostName;
+
+        public HostName LocalHostName
+        {
+            get
+            {
+                if (m_LocalHostName == null)
+                    m_LocalHostName = new HostName(SecureDeviceAssociationPlugin.SecureDeviceAssociation_LocalHostName(m_Self));
+                return m_LocalHostName;
+            }
+        }
+
+        public HostName RemoteHostName
+        {
+            get
+            {
+                if (m_RemoteHostName == null)
+                    m_RemoteHostName = new HostName(SecureDeviceAssociationPlugin.SecureDeviceAssociation_RemoteHostName(m_Self));
+                return m_RemoteHostName;
+            }
+        }
+
+        /// <summary>
+        /// The native socket address of the remote end, as XboxOneEndPoint carries it.
+        /// </summary>
+        public IntPtr GetRemoteSocketAddressBytes()
+        {
+            return SecureDeviceAssociationPlugin.SecureDeviceAssociation_GetRemoteSocketAddressBytes(m_Self);
+        }
+
+        public SecureTunnel(IntPtr self)
+        {
+            SetNativePtr(self);
+        }
+
+        public SecureTunnel()
+        {
+            m_Self = IntPtr.Zero;
+        }
+
+        public void SetNativePtr(IntPtr self)
+        {
+            m_Self = self;
+        }
+
+        public IntPtr GetNativePtr()
+        {
+            return m_Self;
+        }
+
+        ~SecureTunnel()
+        {
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            if (m_Self != IntPtr.Zero)
+            {
+                SecureDeviceAssociationPlugin.SecureDeviceAssociation_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+            }
+        }
+    }
+
+    /// <summary>
     /// These imports declare no calling convention, so they use the platform default instead of the
     /// StdCall used in the other files.
     /// </summary>

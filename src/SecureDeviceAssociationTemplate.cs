@@ -41,6 +41,49 @@ namespace Multiplayer
         }
     }
 
+    /// <summary>
+    /// Wraps one association template; its values are read through
+    /// SecureDeviceAssociationTemplatePlugin.
+    /// </summary>
+    public class SecureDeviceAssociationTemplate : IWrappedObject, IDisposable
+    {
+        private IntPtr m_Self;
+
+        public SecureDeviceAssociationTemplate(IntPtr self)
+        {
+            SetNativePtr(self);
+        }
+
+        public SecureDeviceAssociationTemplate()
+        {
+            m_Self = IntPtr.Zero;
+        }
+
+        public void SetNativePtr(IntPtr self)
+        {
+            m_Self = self;
+        }
+
+        public IntPtr GetNativePtr()
+        {
+            return m_Self;
+        }
+
+        ~SecureDeviceAssociationTemplate()
+        {
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            if (m_Self != IntPtr.Zero)
+            {
+                SecureDeviceAssociationTemplatePlugin.SecureDeviceAssociationTemplate_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+            }
+        }
+    }
+
     public class SecureDeviceAssociationTemplateListPlugin
     {
         [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
@@ -88,5 +131,12 @@ namespace Multiplayer
 
         [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
         public static extern void SecureDeviceAssociationTemplate_Dispose(IntPtr self);
+
+        /// <summary>
+        /// Makes an association with the device at remoteSecureDeviceAddress; the result handle is
+        /// wrapped in a SecureTunnel.
+        /// </summary>
+        [DllImport("Multiplayer", CallingConvention = CallingConvention.StdCall)]
+        public static extern bool SecureDeviceAssociationTemplate_CreateAssociationAsync(IntPtr self, IntPtr remoteSecureDeviceAddress, ObjectResultCallback callback, IntPtr userData);
     }
 }
