@@ -9,6 +9,7 @@
 // are ints; the Xbox user id of local user N is the decimal text of N. Times are FILETIME values.
 #pragma once
 
+#include <algorithm>
 #include <chrono>
 #include <cstdint>
 #include <deque>
