@@ -79,10 +79,10 @@ EXPORT void GameChatManager_InitializeGameChat(GameChatOptions* opts)
 
 EXPORT void GameChatManager_Shutdown() { clear(); }
 EXPORT void GameChatManager_Close() { clear(); }
-EXPORT int32_t GameChatManager_IsInitialized() { return initialized; }
-EXPORT int32_t GameChatManager_HasMicFocus() { return initialized; }
+EXPORT BOOL GameChatManager_IsInitialized() { return initialized; }
+EXPORT BOOL GameChatManager_HasMicFocus() { return initialized; }
 
-EXPORT bool GameChatManager_AddLocalUsersToChatChannelAsync(uint8_t channelIndex, const int32_t* ids, int32_t numUsers,
+EXPORT BOOL GameChatManager_AddLocalUsersToChatChannelAsync(uint8_t channelIndex, const int32_t* ids, int32_t numUsers,
                                                             GenericActionCallback callback, void* userData)
 {
     if (!initialized || (numUsers > 0 && !ids))
@@ -114,13 +114,13 @@ EXPORT bool GameChatManager_AddLocalUsersToChatChannelAsync(uint8_t channelIndex
     return true;
 }
 
-EXPORT bool GameChatManager_AddLocalUserToChatChannelAsync(uint8_t channelIndex, int32_t user,
+EXPORT BOOL GameChatManager_AddLocalUserToChatChannelAsync(uint8_t channelIndex, int32_t user,
                                                            GenericActionCallback callback, void* userData)
 {
     return GameChatManager_AddLocalUsersToChatChannelAsync(channelIndex, &user, 1, callback, userData);
 }
 
-EXPORT bool GameChatManager_RemoveLocalUserFromChatChannelAsync(uint8_t channelIndex, int32_t userId,
+EXPORT BOOL GameChatManager_RemoveLocalUserFromChatChannelAsync(uint8_t channelIndex, int32_t userId,
                                                                 GenericActionCallback callback, void* userData)
 {
     if (!initialized)
@@ -156,7 +156,7 @@ EXPORT void GameChatManager_HandleNewRemoteConsole(void* uniqueRemoteConsoleIden
         consoles.push_back(uniqueRemoteConsoleIdentifier);
 }
 
-EXPORT bool GameChatManager_RemoveRemoteConsoleAsync(void* uniqueRemoteConsoleIdentifier, GenericActionCallback callback,
+EXPORT BOOL GameChatManager_RemoveRemoteConsoleAsync(void* uniqueRemoteConsoleIdentifier, GenericActionCallback callback,
                                                      void* userData)
 {
     if (!initialized)
@@ -197,7 +197,7 @@ EXPORT void GameChatManager_UnmuteAllUsersFromAllChannels()
 }
 
 // No reputation service is known here, so no user's reputation is bad and nobody is muted.
-EXPORT bool GameChatManager_MuteUserIfReputationIsBadAsync(ChatUser* user, GenericActionCallback callback, void* userData)
+EXPORT BOOL GameChatManager_MuteUserIfReputationIsBadAsync(ChatUser* user, GenericActionCallback callback, void* userData)
 {
     if (!initialized || !user)
         return false;

@@ -24,6 +24,7 @@ typedef void (*GenericActionCallback)(uint32_t result, void* userData);
 typedef void (*GenericBoolCallback)(int32_t value, void* userData);
 
 typedef std::u16string str;
+typedef int32_t BOOL;  // a bool that .NET marshals without MarshalAs: 4 bytes
 
 const uint32_t S_OK = 0;
 const uint32_t E_FAIL = 0x80004005;

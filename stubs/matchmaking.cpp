@@ -82,7 +82,7 @@ static Ticket* find_ticket(Hopper& h, const char16_t* id)
     return nullptr;
 }
 
-EXPORT bool MatchmakingServiceManager_CreateMatchTicketAsync(int32_t, SessionRef* ticketSessionReference,
+EXPORT BOOL MatchmakingServiceManager_CreateMatchTicketAsync(int32_t, SessionRef* ticketSessionReference,
                                                              const char16_t* scid, const char16_t* hopperName,
                                                              int64_t ticketTimeout, int32_t preserveSession,
                                                              const char16_t* ticketAttributesJson,
@@ -115,7 +115,7 @@ EXPORT bool MatchmakingServiceManager_CreateMatchTicketAsync(int32_t, SessionRef
     return true;
 }
 
-EXPORT bool MatchmakingServiceManager_GetMatchTicketDetailsAsync(int32_t, const char16_t* scid,
+EXPORT BOOL MatchmakingServiceManager_GetMatchTicketDetailsAsync(int32_t, const char16_t* scid,
                                                                  const char16_t* hopperName, const char16_t* ticketId,
                                                                  ObjectResultCallback callback, void* userData)
 {
@@ -135,7 +135,7 @@ EXPORT bool MatchmakingServiceManager_GetMatchTicketDetailsAsync(int32_t, const 
     return true;
 }
 
-EXPORT bool MatchmakingServiceManager_GetHopperStatisticsAsync(int32_t, const char16_t* scid,
+EXPORT BOOL MatchmakingServiceManager_GetHopperStatisticsAsync(int32_t, const char16_t* scid,
                                                                const char16_t* hopperName,
                                                                ObjectResultCallback callback, void* userData)
 {
@@ -149,7 +149,7 @@ EXPORT bool MatchmakingServiceManager_GetHopperStatisticsAsync(int32_t, const ch
     return true;
 }
 
-EXPORT bool MatchmakingServiceManager_DeleteMatchTicketAsync(int32_t, const char16_t* scid, const char16_t* hopperName,
+EXPORT BOOL MatchmakingServiceManager_DeleteMatchTicketAsync(int32_t, const char16_t* scid, const char16_t* hopperName,
                                                              const char16_t* ticketId, GenericActionCallback callback,
                                                              void* userData)
 {
