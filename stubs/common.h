@@ -4,7 +4,8 @@
 // state the library's calls imply, so that the project's C# code runs on this machine.
 //
 // Conventions: objects and strings handed out stay alive until the process ends, so the _Dispose
-// exports free nothing. An ...Async call does its work, calls its callback before it returns, and
+// exports free nothing; only the strings of ToUriPath and ToString are new copies that their
+// _Dispose exports free. An ...Async call does its work, calls its callback before it returns, and
 // returns true; it returns false (not started) when a required argument is missing. Local users
 // are ints; the Xbox user id of local user N is the decimal text of N. Times are FILETIME values.
 #pragma once
@@ -38,6 +39,17 @@ inline const char16_t* keep(const str& s)
     kept.push_back(s);
     return kept.back().c_str();
 }
+
+// A new copy of s that its caller frees with release.
+inline char16_t* fresh(const str& s)
+{
+    char16_t* copy = new char16_t[s.size() + 1];
+    std::copy(s.begin(), s.end(), copy);
+    copy[s.size()] = 0;
+    return copy;
+}
+
+inline void release(char16_t* p) { delete[] p; }
 
 inline str text(const char16_t* p) { return p ? str(p) : str(); }
 

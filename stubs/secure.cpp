@@ -123,8 +123,8 @@ EXPORT int32_t SecureDeviceAddress_Compare(Address* self, Address* other)
     return self->bytes < other->bytes ? -1 : other->bytes < self->bytes ? 1 : 0;
 }
 
-EXPORT const char16_t* SecureDeviceAddress_ToString(Address* self) { return keep(to_base64(self->bytes)); }
-EXPORT void SecureDeviceAddress_ToString_Dispose(const char16_t*) {}
+EXPORT char16_t* SecureDeviceAddress_ToString(Address* self) { return fresh(to_base64(self->bytes)); }
+EXPORT void SecureDeviceAddress_ToString_Dispose(char16_t* oldString) { release(oldString); }
 DISPOSE_EXPORT(SecureDeviceAddress)
 
 EXPORT List* SecureDeviceAssociationTemplate_Templates()

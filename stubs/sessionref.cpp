@@ -26,13 +26,13 @@ REFERENCE_EXPORTS(WindowsMultiplayerSessionReference)
 
 static const str kServiceConfigs = u"serviceconfigs", kTemplates = u"sessionTemplates", kSessions = u"sessions";
 
-EXPORT const char16_t* ServicesMultiplayerSessionReference_ToUriPath(SessionRef* self)
+EXPORT char16_t* ServicesMultiplayerSessionReference_ToUriPath(SessionRef* self)
 {
-    return keep(u"/" + kServiceConfigs + u"/" + self->scid + u"/" + kTemplates + u"/" + self->templ + u"/" +
+    return fresh(u"/" + kServiceConfigs + u"/" + self->scid + u"/" + kTemplates + u"/" + self->templ + u"/" +
                 kSessions + u"/" + self->name);
 }
 
-EXPORT void ServicesMultiplayerSessionReference_ToUriPath_Dispose(const char16_t*) {}
+EXPORT void ServicesMultiplayerSessionReference_ToUriPath_Dispose(char16_t* stringhandle) { release(stringhandle); }
 
 // Takes /serviceconfigs/{scid}/sessionTemplates/{template}/sessions/{name} and nothing else.
 EXPORT SessionRef* ServicesMultiplayerSessionReference_ParseFromUriPath(const char16_t* uriPath)
