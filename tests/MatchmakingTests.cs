@@ -86,6 +86,11 @@ namespace Multiplayer.Tests
                 o => { throw new InvalidOperationException("from a game's callback"); });
             Assert.True(deleted.IsComplete);
             Assert.True(deleted.Success);
+
+            var notStarted = MatchmakingServiceManager.GetHopperStatisticsAsync(1, Scid, null,
+                o => { throw new InvalidOperationException("from a game's callback"); });
+            Assert.True(notStarted.IsComplete);
+            Assert.False(notStarted.Success);
         }
     }
 }

@@ -86,8 +86,17 @@ namespace UnityAOT
                 Result = obj;
             }
             SetResult(result);
-            if (m_Callback != null)
-                m_Callback(this);
+            // An exception thrown by the callback is logged instead of reaching the caller, which
+            // may be native code; the thunk then still frees the handle.
+            try
+            {
+                if (m_Callback != null)
+                    m_Callback(this);
+            }
+            catch (Exception e)
+            {
+                UnityPlugin.MultiplayerLog.LogCallbackException(UnityPlugin.Utils.FormatException(e));
+            }
         }
 
         protected override void Fail(uint result)
