@@ -130,6 +130,15 @@ static PartyMember* member(int32_t userId)
     return nullptr;
 }
 
+// Whether the Xbox user id is a member of the party or holds a reserved place in it.
+static bool in_party(const str& id)
+{
+    for (PartyMember& m : party->members)
+        if (m.xboxUserId == id)
+            return true;
+    return std::find(party->reserved.begin(), party->reserved.end(), id) != party->reserved.end();
+}
+
 static bool take_reserved(const str& id)
 {
     auto r = std::find(party->reserved.begin(), party->reserved.end(), id);
@@ -245,10 +254,7 @@ EXPORT BOOL Party_InviteToPartyAsync(int32_t, const char16_t** usersToInvite, ui
     for (uint32_t i = 0; i < numUsersToInvite; i++)
     {
         str id = text(usersToInvite[i]);
-        bool isMember = false;
-        for (PartyMember& m : party->members)
-            isMember = isMember || m.xboxUserId == id;
-        if (isMember || std::find(party->reserved.begin(), party->reserved.end(), id) != party->reserved.end())
+        if (in_party(id))
             continue;
         party->reserved.push_back(id);
         addedReserved.push_back(id);
@@ -417,10 +423,7 @@ EXPORT BOOL Party_GetUserPartyAssociationsAsync(int32_t, const char16_t** target
     for (uint32_t i = 0; party && i < numTargetXboxUserIds; i++)
     {
         str id = text(targetXboxUserIds[i]);
-        bool inParty = std::find(party->reserved.begin(), party->reserved.end(), id) != party->reserved.end();
-        for (PartyMember& m : party->members)
-            inParty = inParty || m.xboxUserId == id;
-        if (inParty)
+        if (in_party(id))
             queried.push_back(id);
     }
     if (!queried.empty())
@@ -472,7 +475,6 @@ EXPORT const char16_t* PartyMember_XboxUserId(PartyMember* self) { return keep(s
 DISPOSE_EXPORT(PartyMember)
 
 EXPORT List* PartyMemberDeviceGroup_Members(DeviceGroup* self) { return self->members; }
-LIST_EXPORTS(PartyMemberDeviceGroup_Members)
 DISPOSE_EXPORT(PartyMemberDeviceGroup)
 
 EXPORT List* PartyRosterChangedEventArgs_AddedMembers(RosterChangedEventArgs* self) { return self->added; }
@@ -497,7 +499,6 @@ EXPORT SessionRef* GamePlayersChangedEventArgs_GameSession(GamePlayersChangedEve
 DISPOSE_EXPORT(GamePlayersChangedEventArgs)
 
 EXPORT List* GamePlayerDeviceGroup_Players(DeviceGroup* self) { return self->members; }
-LIST_EXPORTS(GamePlayerDeviceGroup_Players)
 DISPOSE_EXPORT(GamePlayerDeviceGroup)
 
 EXPORT uint64_t GamePlayer_LastInvitedTime(GamePlayer* self) { return self->lastInvitedTime; }
