@@ -234,6 +234,8 @@ EXPORT BOOL Party_RemoveLocalUsersAsync(const int32_t* userIdsToRemove, uint32_t
     for (uint32_t i = 0; i < numUsersToRemove; i++)
     {
         PartyMember* m = member(userIdsToRemove[i]);
+        if (!m)
+            continue;  // named twice: removed already
         removed.push_back(m->xboxUserId);
         party->members.erase(party->members.begin() + (m - party->members.data()));
     }
@@ -475,6 +477,7 @@ EXPORT const char16_t* PartyMember_XboxUserId(PartyMember* self) { return keep(s
 DISPOSE_EXPORT(PartyMember)
 
 EXPORT List* PartyMemberDeviceGroup_Members(DeviceGroup* self) { return self->members; }
+LIST_EXPORTS(PartyMemberDeviceGroup_Members)
 DISPOSE_EXPORT(PartyMemberDeviceGroup)
 
 EXPORT List* PartyRosterChangedEventArgs_AddedMembers(RosterChangedEventArgs* self) { return self->added; }
@@ -499,6 +502,7 @@ EXPORT SessionRef* GamePlayersChangedEventArgs_GameSession(GamePlayersChangedEve
 DISPOSE_EXPORT(GamePlayersChangedEventArgs)
 
 EXPORT List* GamePlayerDeviceGroup_Players(DeviceGroup* self) { return self->members; }
+LIST_EXPORTS(GamePlayerDeviceGroup_Players)
 DISPOSE_EXPORT(GamePlayerDeviceGroup)
 
 EXPORT uint64_t GamePlayer_LastInvitedTime(GamePlayer* self) { return self->lastInvitedTime; }
@@ -524,6 +528,8 @@ EXPORT BOOL PartyChat_GetIsPartyChatSuppressed() { return chatSuppressed; }
 
 EXPORT void PartyChat_SetIsPartyChatSuppressed(bool val)
 {
+    if (val == chatSuppressed)
+        return;
     bool wasActive = chat_active();
     chatSuppressed = val;
     fire(chatSuppressedChanged, val);

@@ -181,7 +181,10 @@ EXPORT const char16_t* SecureDeviceAssociation_LocalPort(Association* self) { re
 EXPORT const char16_t* SecureDeviceAssociation_RemotePort(Association* self) { return keep(self->remotePort); }
 EXPORT Address* SecureDeviceAssociation_RemoteSecureDeviceAddress(Association* self) { return self->address; }
 EXPORT uint32_t SecureDeviceAssociation_State(Association*) { return StateReady; }
-EXPORT uint8_t* SecureDeviceAssociation_GetRemoteSocketAddressBytes(Association* self) { return self->socketAddress.data(); }
+EXPORT uint8_t* SecureDeviceAssociation_GetRemoteSocketAddressBytes(Association* self)
+{
+    return self ? self->socketAddress.data() : nullptr;
+}
 EXPORT void SecureDeviceAssociation_DisposeRemoteSocketAddressBytes(uint8_t*) {}
 DISPOSE_EXPORT(SecureDeviceAssociation)
 

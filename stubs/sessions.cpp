@@ -103,10 +103,13 @@ static bool is_member(const Session* s, const str& id)
 
 static void notify_change(const Session* s)
 {
+    std::vector<Registration> picked;  // a handler may unregister itself while it is called
     for (auto& r : registrations)
         if (r.second.sessionChanged && is_member(s, xuid(r.second.userId)) &&
             std::find(subscribed.begin(), subscribed.end(), r.second.userId) != subscribed.end())
-            r.second.callback(S_OK, new ChangeEventArgs{s->branch, s->changeNumber, s->ref}, r.second.userData);
+            picked.push_back(r.second);
+    for (const Registration& r : picked)
+        r.callback(S_OK, new ChangeEventArgs{s->branch, s->changeNumber, s->ref}, r.userData);
 }
 
 // Applies one write; gives its status, and the stored session when it succeeded.
@@ -491,9 +494,12 @@ EXPORT BOOL RTAMultiplayer_DisableMultiplayerSubscriptions(int32_t userId)
     if (s == subscribed.end())
         return false;
     subscribed.erase(s);
+    std::vector<Registration> picked;
     for (auto& r : registrations)
         if (!r.second.sessionChanged && r.second.userId == userId)
-            r.second.callback(S_OK, new SubscriptionLostEventArgs{userId}, r.second.userData);
+            picked.push_back(r.second);
+    for (const Registration& r : picked)
+        r.callback(S_OK, new SubscriptionLostEventArgs{userId}, r.userData);
     return true;
 }
 

@@ -89,6 +89,7 @@ namespace Multiplayer.Tests
         public void EndPointRefusesWhatIsNotItsOwn()
         {
             Assert.Throws<ArgumentNullException>(() => XboxOneEndPoint.Create(null));
+            Assert.Throws<ArgumentException>(() => XboxOneEndPoint.Create(new SecureTunnel()));
             var endPoint = XboxOneEndPoint.Create(Associate("GameTraffic", SecureDeviceAddressPlugin.SecureDeviceAddress_Create()));
             SocketAddress good = endPoint.Serialize();
 
