@@ -77,11 +77,6 @@ struct UserPartyAssociation
     std::vector<str> queried;
 };
 
-struct PartyChatMember
-{
-    str xboxUserId;
-};
-
 template <typename Callback>
 struct Registrations
 {
@@ -152,7 +147,7 @@ static List* chat_view()
 {
     List* members = new List();
     for (size_t i = 0; party && i < party->members.size(); i++)
-        members->items.push_back(new PartyChatMember{party->members[i].xboxUserId});
+        members->items.push_back(new PartyMember(party->members[i]));
     return members;
 }
 
@@ -558,8 +553,9 @@ EXPORT List* PartyChatView_Members(List* self) { return self; }
 LIST_EXPORTS(PartyChatView_Members)
 DISPOSE_EXPORT(PartyChatView)
 
-EXPORT int32_t PartyChatMember_IsLocal(PartyChatMember*) { return 1; }
-EXPORT const char16_t* PartyChatMember_XboxUserId(PartyChatMember* self) { return keep(self->xboxUserId); }
+// A party chat member is a copy of its party member.
+EXPORT int32_t PartyChatMember_IsLocal(PartyMember* self) { return self->device == kThisConsole; }
+EXPORT const char16_t* PartyChatMember_XboxUserId(PartyMember* self) { return keep(self->xboxUserId); }
 DISPOSE_EXPORT(PartyChatMember)
 
 EXPORT BOOL PartyConfig_GetSuppressGameSessionReadyToast() { return suppressToast; }

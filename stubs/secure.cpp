@@ -167,7 +167,7 @@ EXPORT BOOL SecureDeviceAssociationTemplate_CreateAssociationAsync(Template* sel
     uint16_t port = (uint16_t)self->acceptor.lower;
     Association* a = new Association{new HostName{widen(host_name())},
                                      new HostName{remote->hostName.empty() ? to_base64(remote->bytes) : remote->hostName},
-                                     xuid(self->initiator.lower), xuid(port), remote, {}};
+                                     widen(std::to_string(self->initiator.lower)), widen(std::to_string(port)), remote, {}};
     // The family (little-endian, as XboxOneEndPoint reads it), the port (network order), then the address.
     a->socketAddress = {kSecureDeviceFamily & 0xFF, kSecureDeviceFamily >> 8, (uint8_t)(port >> 8), (uint8_t)(port & 0xFF)};
     a->socketAddress.insert(a->socketAddress.end(), remote->bytes.begin(), remote->bytes.end());
