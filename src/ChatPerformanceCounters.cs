@@ -150,7 +150,10 @@ namespace Multiplayer
         public void Dispose()
         {
             if (m_Self != IntPtr.Zero)
+            {
                 ChatPerformanceCountersPlugin.ChatPerformanceCounters_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+            }
         }
     }
 }

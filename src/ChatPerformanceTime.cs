@@ -56,7 +56,10 @@ namespace Multiplayer
         public void Dispose()
         {
             if (m_Self != IntPtr.Zero)
+            {
                 ChatPerformanceTimePlugin.ChatPerformanceTime_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+            }
         }
     }
 }

@@ -21,23 +21,23 @@ namespace Multiplayer
         {
             get
             {
-                // Native returns an integer flag, and only exactly 1 maps to true; any other value
-                // reads as false. The two muted flags below follow the same rule.
-                return ChatUserPlugin.ChatUser_IsLocal(m_Self) == 1;
+                // Native returns an integer flag, and any non-zero value maps to true. The two muted
+                // flags below follow the same rule.
+                return ChatUserPlugin.ChatUser_IsLocal(m_Self) != 0;
             }
         }
         public bool IsLocalUserMuted
         {
             get
             {
-                return ChatUserPlugin.ChatUser_IsLocalUserMuted(m_Self) == 1;
+                return ChatUserPlugin.ChatUser_IsLocalUserMuted(m_Self) != 0;
             }
         }
         public bool IsMuted
         {
             get
             {
-                return ChatUserPlugin.ChatUser_IsMuted(m_Self) == 1;
+                return ChatUserPlugin.ChatUser_IsMuted(m_Self) != 0;
             }
         }
         public float LocalRenderTargetVolume
@@ -143,7 +143,10 @@ namespace Multiplayer
         public void Dispose()
         {
             if (m_Self != IntPtr.Zero)
+            {
                 ChatUserPlugin.ChatUser_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+            }
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Multiplayer
                 // list is fetched only that once.
                 if (m_Players == null)
                 {
-                    m_Players = new GamePlayerList(GamePlayerDeviceGroupPlugin.GamePlayerDeviceGroup_Players(m_Self));
+                    m_Players = new PlayerList(GamePlayerDeviceGroupPlugin.GamePlayerDeviceGroup_Players(m_Self));
                 }
                 return m_Players;
             }
@@ -51,6 +51,27 @@ namespace Multiplayer
         public IntPtr GetNativePtr()
         {
             return m_Self;
+        }
+
+        // A GamePlayerList that reads a group's players list with the group's own list calls.
+        private class PlayerList : GamePlayerList
+        {
+            public PlayerList(IntPtr self) : base(self) { }
+
+            protected override GamePlayer CreateIthElement(int i)
+            {
+                return new GamePlayer(GamePlayerDeviceGroupPlugin.GamePlayerDeviceGroup_Players_GetAt(this.m_Self, (uint)i));
+            }
+
+            protected override void SetupLength()
+            {
+                Length = GamePlayerDeviceGroupPlugin.GamePlayerDeviceGroup_Players_Length(this.m_Self);
+            }
+
+            protected override void DisposeChild()
+            {
+                GamePlayerDeviceGroupPlugin.GamePlayerDeviceGroup_Players_Dispose(this.m_Self);
+            }
         }
 
         ~GamePlayerDeviceGroup()

@@ -75,6 +75,7 @@ namespace Multiplayer {
             if (m_Self != System.IntPtr.Zero)
             {
                 CreateMatchTicketResponsePlugin.CreateMatchTicketResponse_Dispose(m_Self);
+                m_Self = System.IntPtr.Zero;
             }
         }
     }
@@ -149,6 +150,7 @@ namespace Multiplayer {
             if (m_Self != System.IntPtr.Zero)
             {
                 HopperStatisticsResponsePlugin.HopperStatisticsResponse_Dispose(m_Self);
+                m_Self = System.IntPtr.Zero;
             }
         }
     }
@@ -263,6 +265,7 @@ namespace Multiplayer {
             if (m_Self != System.IntPtr.Zero)
             {
                 MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_Dispose(m_Self);
+                m_Self = System.IntPtr.Zero;
             }
         }
     }

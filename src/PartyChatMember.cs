@@ -17,8 +17,8 @@ namespace Multiplayer
         {
             get
             {
-                // Only a native result of exactly 1 reads as true; any other integer gives false.
-                return PartyChatMemberPlugin.PartyChatMember_IsLocal(m_Self) == 1;
+                // Any non-zero native result reads as true.
+                return PartyChatMemberPlugin.PartyChatMember_IsLocal(m_Self) != 0;
             }
         }
 
@@ -65,6 +65,7 @@ namespace Multiplayer
             if (m_Self != IntPtr.Zero)
             {
                 PartyChatMemberPlugin.PartyChatMember_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -24,8 +24,8 @@ namespace Multiplayer
         {
             get
             {
-                // Only exactly 1 from the plugin reads as true.
-                return PartyMemberPlugin.PartyMember_IsLocal(m_Self) == 1;
+                // Any non-zero value from the plugin reads as true.
+                return PartyMemberPlugin.PartyMember_IsLocal(m_Self) != 0;
             }
         }
 
@@ -94,6 +94,7 @@ namespace Multiplayer
             if (m_Self != IntPtr.Zero)
             {
                 PartyMemberPlugin.PartyMember_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -4,8 +4,8 @@ using System;
 namespace Multiplayer
 {
     /// <summary>
-    /// Wraps one native device group. Its members use the same PartyMemberList type as
-    /// PartyView.Members.
+    /// Wraps one native device group. Its members are a PartyMemberList, as PartyView.Members is,
+    /// read through the group's own list calls.
     /// </summary>
     [Obsolete("This class is a XSAPI 1.0 only class and will no longer function as of the Feb 2016 XDK. Do Not Use.")]
     public class PartyMemberDeviceGroup : UnityAOT.IWrappedObject, IDisposable
@@ -26,7 +26,7 @@ namespace Multiplayer
                 // wrapper.
                 if (m_Members == null)
                 {
-                    m_Members = new PartyMemberList(PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Members(m_Self));
+                    m_Members = new MemberList(PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Members(m_Self));
                 }
                 return m_Members;
             }
@@ -54,6 +54,27 @@ namespace Multiplayer
             return m_Self;
         }
 
+        // A PartyMemberList that reads a group's members list with the group's own list calls.
+        private class MemberList : PartyMemberList
+        {
+            public MemberList(IntPtr self) : base(self) { }
+
+            protected override PartyMember CreateIthElement(int i)
+            {
+                return new PartyMember(PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Members_GetAt(this.m_Self, (uint)i));
+            }
+
+            protected override void SetupLength()
+            {
+                Length = PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Members_Length(this.m_Self);
+            }
+
+            protected override void DisposeChild()
+            {
+                PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Members_Dispose(this.m_Self);
+            }
+        }
+
         ~PartyMemberDeviceGroup()
         {
             Dispose();
@@ -64,6 +85,7 @@ namespace Multiplayer
             if (m_Self != IntPtr.Zero)
             {
                 PartyMemberDeviceGroupPlugin.PartyMemberDeviceGroup_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -146,6 +146,7 @@ namespace Multiplayer
             if (m_Self != IntPtr.Zero)
             {
                 PartyRosterChangedEventArgsPlugin.PartyRosterChangedEventArgs_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -66,6 +66,7 @@ namespace Multiplayer
             if (m_Self != IntPtr.Zero)
             {
                 PartyStateChangedEventArgsPlugin.PartyStateChangedEventArgs_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

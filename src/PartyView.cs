@@ -53,8 +53,8 @@ namespace Multiplayer
         {
             get
             {
-                // Only exactly 1 from the plugin reads as true.
-                return PartyViewPlugin.PartyView_IsPartyInAnotherTitle(m_Self) == 1;
+                // Any non-zero value from the plugin reads as true.
+                return PartyViewPlugin.PartyView_IsPartyInAnotherTitle(m_Self) != 0;
             }
         }
 
@@ -177,6 +177,7 @@ namespace Multiplayer
             if (m_Self != IntPtr.Zero)
             {
                 PartyViewPlugin.PartyView_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

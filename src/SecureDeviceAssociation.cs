@@ -54,12 +54,15 @@ namespace Multiplayer
         }
 
         /// <summary>
-        /// Frees the native object but keeps m_Self, so calling Dispose twice or reading uncached
-        /// properties afterwards uses a released pointer.
+        /// Frees the native object once and zeroes m_Self, so a second Dispose does nothing.
         /// </summary>
         public void Dispose()
         {
-            HostNamePlugin.HostName_Dispose(m_Self);
+            if (m_Self != IntPtr.Zero)
+            {
+                HostNamePlugin.HostName_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+            }
         }
 
     }

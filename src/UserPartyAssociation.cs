@@ -83,6 +83,7 @@ namespace Multiplayer
             {
                 // Only a non-zero handle is passed to the native release.
                 UserPartyAssociationPlugin.UserPartyAssociation_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -54,8 +54,8 @@ namespace Multiplayer
 		public bool Succeeded
 		{
 			get {
-				// Native code reports success as an integer, and only 1 counts as true.
-				return WriteSessionResultPlugin.WriteSessionResult_Succeeded( m_Self ) == 1;
+				// Native code reports success as an integer, and any non-zero value counts as true.
+				return WriteSessionResultPlugin.WriteSessionResult_Succeeded( m_Self ) != 0;
 			}
 		}
 

@@ -72,6 +72,7 @@ namespace Multiplayer.Tests
             Assert.Equal(3, GameChatManager.GetStatistic(ChatPacketType.OutgoingPacket, ChatMessageType.UserAddedMessage));
             Assert.Equal(2, GameChatManager.GetStatistic(ChatPacketType.OutgoingPacket, ChatMessageType.UserRemovedMessage));
             Assert.Equal(0, GameChatManager.GetStatistic(ChatPacketType.IncomingPacket, ChatMessageType.UserAddedMessage));
+            Native.Released(user1);
         }
 
         [Fact]
@@ -116,6 +117,7 @@ namespace Multiplayer.Tests
             Assert.Equal(40.0, counters.AudioThreadPeriodTime.MaxTimeInMilliseconds);
             Assert.Equal(0.0, counters.CaptureExecutionTime.MaxTimeInMilliseconds);
             Assert.Equal(0.0, counters.OutgoingPacketBandwidthBitsPerSecond);
+            Native.Released(counters.AudioThreadPeriodTime, counters);
 
             GameChatManager.AddLocalUserToChatChannelAsync(0, 1, null);
             GameChatManager.Shutdown();

@@ -42,6 +42,7 @@ namespace Multiplayer.Tests
 
             Assert.True(MatchmakingServiceManager.DeleteMatchTicketAsync(1, Scid, "hopper-job", id1, null).Success);
             Assert.False(MatchmakingServiceManager.GetMatchTicketDetailsAsync(1, Scid, "hopper-job", id1).Success);
+            Native.Released(created1.Result, details, statistics);
         }
 
         [Fact]

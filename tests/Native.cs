@@ -40,5 +40,16 @@ namespace Multiplayer.Tests
             GC.KeepAlive(callback);
             return outcome;
         }
+
+        // Disposes each wrapper and checks that its handle is zeroed, so that a second Dispose or
+        // the finalizer does not release it again.
+        public static void Released(params IWrappedObject[] wrappers)
+        {
+            foreach (var wrapper in wrappers)
+            {
+                ((IDisposable)wrapper).Dispose();
+                Xunit.Assert.Equal(IntPtr.Zero, wrapper.GetNativePtr());
+            }
+        }
     }
 }

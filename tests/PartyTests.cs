@@ -102,6 +102,7 @@ namespace Multiplayer.Tests
             PartyPlugin.Party_UnRegisterForPartyStateChanged(onState);
             Add(3);
             Assert.Equal(4, events.Count);
+            Native.Released(view, view.Members[0], view.MembersGroupedByDevice[0], events[0], states[0], association);
             GC.KeepAlive(onRoster);
             GC.KeepAlive(onState);
         }
@@ -197,6 +198,7 @@ namespace Multiplayer.Tests
                 Assert.Equal(2, view.Members.Length);
                 Assert.Equal("2", view.Members[1].XboxUserId);
                 Assert.True(view.Members[1].IsLocal);
+                Native.Released(view, view.Members[1]);
             }
             finally
             {

@@ -67,6 +67,7 @@ namespace Multiplayer.Tests
             Assert.Equal("match.server.test", tunnel.RemoteHostName.CanonicalName);
             Assert.Equal(HostNameType.DomainName, tunnel.RemoteHostName.Type);
             Assert.Equal(Dns.GetHostName(), tunnel.LocalHostName.RawName);
+            Native.Released(tunnel.LocalHostName);
 
             Assert.Equal(HostNameType.Ipv4, Associate("GameTraffic", SecureDeviceAddressPlugin.SecureDeviceAddress_Create_DedicatedServerAddress("127.0.0.1")).RemoteHostName.Type);
             Assert.Equal(HostNameType.Ipv6, Associate("GameTraffic", SecureDeviceAddressPlugin.SecureDeviceAddress_Create_DedicatedServerAddress("::1")).RemoteHostName.Type);
