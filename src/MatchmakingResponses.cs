@@ -18,13 +18,11 @@ namespace Multiplayer {
             {
                 return null;
             }
-            var obj = new Multiplayer.CreateMatchTicketResponse(self);
-            return obj;
+            return new Multiplayer.CreateMatchTicketResponse(self);
         }
         public long EstimatedWaitTime {
             get {
-                var ret = CreateMatchTicketResponsePlugin.CreateMatchTicketResponse_EstimatedWaitTime(m_Self);
-                return ret;
+                return CreateMatchTicketResponsePlugin.CreateMatchTicketResponse_EstimatedWaitTime(m_Self);
             }
         }
         public string MatchTicketId {
@@ -95,13 +93,11 @@ namespace Multiplayer {
             {
                 return null;
             }
-            var obj = new Multiplayer.HopperStatisticsResponse(self);
-            return obj;
+            return new Multiplayer.HopperStatisticsResponse(self);
         }
         public long EstimatedWaitTime {
             get {
-                var ret = HopperStatisticsResponsePlugin.HopperStatisticsResponse_EstimatedWaitTime(m_Self);
-                return ret;
+                return HopperStatisticsResponsePlugin.HopperStatisticsResponse_EstimatedWaitTime(m_Self);
             }
         }
         public string HopperName {
@@ -115,8 +111,7 @@ namespace Multiplayer {
         }
         public uint PlayersWaitingToMatch {
             get {
-                var ret = HopperStatisticsResponsePlugin.HopperStatisticsResponse_PlayersWaitingToMatch(m_Self);
-                return ret;
+                return HopperStatisticsResponsePlugin.HopperStatisticsResponse_PlayersWaitingToMatch(m_Self);
             }
         }
         public HopperStatisticsResponse(nint self)
@@ -172,28 +167,24 @@ namespace Multiplayer {
             {
                 return null;
             }
-            var obj = new Multiplayer.MatchTicketDetailsResponse(self);
-            return obj;
+            return new Multiplayer.MatchTicketDetailsResponse(self);
         }
         public long EstimatedWaitTime {
             get {
-                var ret = MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_EstimatedWaitTime(m_Self);
-                return ret;
+                return MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_EstimatedWaitTime(m_Self);
             }
         }
         public Multiplayer.TicketStatus MatchStatus {
             get {
-                var ret = MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_MatchStatus(m_Self);
                 // The native value is cast without a range check, so a value outside TicketStatus
                 // comes through as an unnamed enum value.
-                return (Multiplayer.TicketStatus)ret;
+                return (Multiplayer.TicketStatus)MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_MatchStatus(m_Self);
             }
         }
         public Multiplayer.PreserveSessionMode PreserveSession {
             get {
-                var ret = MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_PreserveSession(m_Self);
                 // The cast is unchecked in the same way as MatchStatus.
-                return (Multiplayer.PreserveSessionMode)ret;
+                return (Multiplayer.PreserveSessionMode)MatchTicketDetailsResponsePlugin.MatchTicketDetailsResponse_PreserveSession(m_Self);
             }
         }
         public ServicesMultiplayerSessionReference TargetSession {
