@@ -126,12 +126,12 @@ namespace Multiplayer
             MaxConnections                          =               255;
             ChatSessionPeriodOption                 = ChatSessionPeriod.ChatPeriodOf40Milliseconds;
             AudioThreadPeriodInMilliseconds         =               40;
-            // The mask 0x10 has only bit 4 set, which limits the audio thread to processor index
-            // 4.
-            AudioThreadAffinityMask                 =             0x10;
-            AudioThreadPriority                     =               15;
-            AudioEncodingQuality                    =                1;
-            DiagnosticsTraceLevel                   =                0;
+            // The default processor is the single bit 0x10, which limits the audio thread to
+            // processor index 4.
+            AudioThreadAffinityMask                 = (int)XAudioProcessor.XAUDIO2_DEFAULT_PROCESSOR;
+            AudioThreadPriority                     = (int)ThreadPriorities.THREAD_PRIORITY_TIME_CRITICAL;
+            AudioEncodingQuality                    = (int)EncodingQuality.Normal;
+            DiagnosticsTraceLevel                   = (int)GameChatDiagnosticsTraceLevel.Off;
             JitterBufferLowestNeededPacketCount     =                0;
             JitterBufferMaxPackets                  =               20;
             JitterBufferPacketsBeforeRelaxingNeeded =                5;
@@ -420,7 +420,7 @@ namespace Multiplayer
 		public static void RefreshStatistics()
 		{
 			if (null == m_Statistics)
-				m_Statistics = new int[2 * kMaxMessageTypeCount];
+				m_Statistics = new int[(int)ChatPacketType.kMaxChatPacketTypes * kMaxMessageTypeCount];
 			
 			// Native code writes into the array, so it must keep room for all 10 ints.
 			GameChatManager_GetStats (m_Statistics);

@@ -181,7 +181,7 @@ namespace UnityEngine.XboxOne
 		{
 			Byte[] Validate = new Byte[2];
 			Marshal.Copy(st, Validate, 0, Validate.Length);
-			if (((Validate[1] << 8) | Validate[0]) != 23)
+			if (((Validate[1] << 8) | Validate[0]) != (int)AddressFamily.InterNetworkV6)
                 {
 				throw new ArgumentException(ExceptionString);
                 }
